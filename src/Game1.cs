@@ -1472,21 +1472,21 @@ namespace ExClientSizeChanged
 
                 Vector3 vA_unitGrid = unitA.pos - グリッドpos;
 
-                // The grid origin steps one spacing (100) per frame toward unitA on each axis so
-                // the grid follows the craft.
-                if (-グリッド間隔2 < vA_unitGrid.X)
+                // The grid origin steps one spacing (100) toward unitA on an axis once unitA is more
+                // than half a spacing away on it, so the grid follows the craft.
+                if (グリッド間隔2 < vA_unitGrid.X)
                 { グリッドpos.X += グリッド間隔; }
-                else if (グリッド間隔2 > vA_unitGrid.X)
+                else if (-グリッド間隔2 > vA_unitGrid.X)
                 { グリッドpos.X -= グリッド間隔; }
 
-                if (-グリッド間隔2 < vA_unitGrid.Y)
+                if (グリッド間隔2 < vA_unitGrid.Y)
                 { グリッドpos.Y += グリッド間隔; }
-                else if (グリッド間隔2 > vA_unitGrid.Y)
+                else if (-グリッド間隔2 > vA_unitGrid.Y)
                 { グリッドpos.Y -= グリッド間隔; }
 
-                if (-グリッド間隔2 < vA_unitGrid.Z)
+                if (グリッド間隔2 < vA_unitGrid.Z)
                 { グリッドpos.Z += グリッド間隔; }
-                else if (グリッド間隔2 > vA_unitGrid.Z)
+                else if (-グリッド間隔2 > vA_unitGrid.Z)
                 { グリッドpos.Z -= グリッド間隔; }
 
                 unitBall.pos = unitA.pos;
