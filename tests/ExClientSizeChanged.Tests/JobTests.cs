@@ -76,6 +76,12 @@ namespace ExClientSizeChanged.Tests
             }
         }
 
+        static float unitAへの角度(対局 p)
+        {
+            Matrix b = p.描画("unitB").World;
+            return 行列.角度(行列.前(b), 行列.位置(p.描画("a_unitA").World) - 行列.位置(b));
+        }
+
         [Fact]
         public void unitBの飛行_入門は追いAIは中心へ戻る()
         {
@@ -84,9 +90,9 @@ namespace ExClientSizeChanged.Tests
                 p.Tap(Keys.Insert);
                 p.B.初期化(new Vector3(-100f, 0f, 0f), 0f);
                 p.Step();
-                float 前の角度 = 行列.角度(行列.前(p.B.単位行列), p.A.pos - p.B.pos);
+                float 前の角度 = unitAへの角度(p);
                 p.Step(10);
-                Assert.True(行列.角度(行列.前(p.B.単位行列), p.A.pos - p.B.pos) < 前の角度 - 4f);
+                Assert.True(unitAへの角度(p) < 前の角度 - 4f);
 
                 p.Set("ゲームレベル", 16);
                 p.勝つ();
@@ -97,7 +103,7 @@ namespace ExClientSizeChanged.Tests
                 p.B.初期化(new Vector3(300f, 0f, 0f), 0f);
                 p.A.初期化(new Vector3(300f, 0f, 200f), (float)Math.PI);
                 p.Step(5);
-                Assert.True(p.B.単位行列.M31 < -0.01f);
+                Assert.True(p.描画("unitB").World.M31 < -0.01f);
             }
         }
 
