@@ -216,7 +216,7 @@ namespace ExClientSizeChanged {
             for (int j = 0; j < m_垂直数; ++j) {
                 for (int i = 0; i <= 113; ++i) {
                     verts[index].Position = m_垂直線[j, i];
-                    verts[index].Color = new Color(new Vector4(m_col.R - 0.1f, m_col.G, m_col.B, m_col.A));
+                    verts[index].Color = new Color(new Vector4(m_col.R / 255f - 0.1f, m_col.G / 255f, m_col.B / 255f, m_col.A / 255f));
                     ++index;
                 }//for i
             }//for j

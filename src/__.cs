@@ -166,7 +166,7 @@ namespace ExClientSizeChanged
 
             // Only when the trail crosses the buffer end is the wrap segment drawn between the two
             // parts.
-            if (i < 軌跡長)
+            if (i <= 軌跡長)
             {
                 graphics.GraphicsDevice.Vertices[0].SetSource(vb接続, 0, VertexPositionColor.SizeInBytes);
 

@@ -11,7 +11,7 @@ namespace ExClientSizeChanged
     /// </summary>
     class xModel : 基本Model
     {
-        private Model model = new Model();
+        private Model model = null;
 
         public xModel() { }
 

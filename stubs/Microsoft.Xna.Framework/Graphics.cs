@@ -232,11 +232,9 @@ namespace Microsoft.Xna.Framework.Graphics
         public void Draw() { }
     }
 
-    /// <summary>A loaded model has one mesh; a new one has none.</summary>
+    /// <summary>Only ContentManager makes one: a loaded model has one mesh.</summary>
     public class Model
     {
-        public Model() { Meshes = new ModelMesh[0]; }
-
         internal Model(ModelMesh mesh) { Meshes = new[] { mesh }; }
 
         public ModelMesh[] Meshes { get; private set; }

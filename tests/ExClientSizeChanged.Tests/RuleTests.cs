@@ -172,6 +172,12 @@ namespace ExClientSizeChanged.Tests
                     Assert.Equal(5f, s[1].Length(), 3);
                     Assert.True((s[1] - s[0]).Length() < 0.25f);
                 }
+
+                // Meridians take the colour 0.1 less red.
+                GraphicsDevice.DrawCall 子午線 = graphics.GraphicsDevice.Draws.Last();
+                Color c = ((VertexPositionColor[])子午線.Source.Data)[子午線.Start].Color;
+                Assert.InRange(c.R, 229, 230);
+                Assert.Equal(255, c.G);
             }
         }
 
