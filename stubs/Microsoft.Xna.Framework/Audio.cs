@@ -8,16 +8,12 @@ namespace Microsoft.Xna.Framework.Audio
 {
     public class AudioEngine
     {
-        /// <summary>For tests: the engine opened last.</summary>
-        internal static AudioEngine Last;
-
         internal readonly List<string> PlayedCues = new List<string>();
         readonly Dictionary<string, AudioCategory> categories = new Dictionary<string, AudioCategory>();
 
         public AudioEngine(string settingsFile)
         {
             StorageContainer.Find(settingsFile);
-            Last = this;
         }
 
         public void Update() { }

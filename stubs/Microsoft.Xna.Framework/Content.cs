@@ -14,12 +14,7 @@ namespace Microsoft.Xna.Framework.Content
     {
         readonly Dictionary<string, object> loaded = new Dictionary<string, object>();
 
-        public ContentManager(IServiceProvider serviceProvider)
-        {
-            // Tests find the loaded assets through the game's services.
-            GameServiceContainer services = serviceProvider as GameServiceContainer;
-            if (services != null) { services.AddService(typeof(ContentManager), this); }
-        }
+        public ContentManager(IServiceProvider serviceProvider) { }
 
         public T Load<T>(string assetName)
         {

@@ -3,7 +3,6 @@
 // as viewport, calls Initialize, then Update and Draw 60 times a second (as fast as it can when
 // IsFixedTimeStep is false) until Exit() or the window is closed, then UnloadContent.
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
@@ -17,18 +16,10 @@ namespace Microsoft.Xna.Framework
 
     public class GameTime { }
 
+    /// <summary>The game adds no services, so none is found.</summary>
     public class GameServiceContainer : IServiceProvider
     {
-        readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
-
-        public void AddService(Type type, object provider) { services[type] = provider; }
-
-        public object GetService(Type serviceType)
-        {
-            object provider;
-            services.TryGetValue(serviceType, out provider);
-            return provider;
-        }
+        public object GetService(Type serviceType) { return null; }
     }
 
     /// <summary>The window's key events fill Keyboard's keys held down.</summary>

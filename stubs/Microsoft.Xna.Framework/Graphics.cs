@@ -220,7 +220,7 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class ModelMesh
     {
-        public ModelMesh()
+        internal ModelMesh()
         {
             Effects = new Effect[] { new BasicEffect() };
             ParentBone = new ModelBone();

@@ -212,7 +212,7 @@ namespace ExClientSizeChanged.Tests
         {
             using (var p = new 対局())
             {
-                AudioCategory music = AudioEngine.Last.GetCategory("Default");
+                AudioCategory music = p.Get<AudioEngine>("audioEngine").GetCategory("Default");
                 p.Hold(5, Keys.Add);
                 Assert.Equal(0.85f, music.Volume, 4);
                 Assert.Equal(Enumerable.Repeat("tenteki", 5), p.音);
@@ -235,7 +235,7 @@ namespace ExClientSizeChanged.Tests
                     p.Tap(Keys.Insert);
                     p.Hold(5, Keys.Add);
                     Assert.True(p.値("Count") > 0);
-                    Assert.Null(AudioEngine.Last);
+                    Assert.Null(p.Get<AudioEngine>("audioEngine"));
                 }
             }
             finally { File.Move(file + ".bak", file); }

@@ -34,7 +34,6 @@ namespace ExClientSizeChanged.Tests
             Keyboard.Held.Clear();
             GamePad.One = new GamePadState();
             GamePad.LeftMotor = GamePad.RightMotor = 0f;
-            AudioEngine.Last = null;
             thread = new Thread(() =>
             {
                 try
@@ -108,9 +107,9 @@ namespace ExClientSizeChanged.Tests
         /// <summary>The pictures drawn in the last frame.</summary>
         internal string[] 絵 { get { return Device.Sprites.Select(t => t.Name).ToArray(); } }
 
-        internal System.Collections.Generic.List<string> 音 { get { return AudioEngine.Last.PlayedCues; } }
+        internal System.Collections.Generic.List<string> 音 { get { return Get<AudioEngine>("audioEngine").PlayedCues; } }
 
-        ContentManager Content { get { return (ContentManager)Game.Services.GetService(typeof(ContentManager)); } }
+        ContentManager Content { get { return Get<ContentManager>("content"); } }
 
         /// <summary>The effect a model was last drawn with.</summary>
         internal BasicEffect 描画(string model)
