@@ -77,7 +77,7 @@ namespace ExClientSizeChanged
 
         正4面体 正4面体 = new 正4面体();
         float グリッド間隔;
-        float グリッド間隔2;
+        float グリッド間隔半分;
         Vector3 グリッドpos = Vector3.Zero;
         unit球 unit球 = new unit球();
 
@@ -122,7 +122,7 @@ namespace ExClientSizeChanged
 
         int mouseX = 0, mouseY = 0;
         float tmpF = 0f;
-        string tmpST = null;
+        string AI機動表示 = null;
         #endregion
 
         bool b_unitS表示判定 = true;
@@ -168,7 +168,7 @@ namespace ExClientSizeChanged
         Vector3 移動目標B = Vector3.Zero;
         #endregion
 
-        int up = 99;
+        int タイトル更新カウント = 99;
 
         #endregion
 
@@ -530,7 +530,7 @@ namespace ExClientSizeChanged
 
             グリッドpos = unitA.pos;
             グリッド間隔 = 100;
-            グリッド間隔2 = グリッド間隔 / 2f;
+            グリッド間隔半分 = グリッド間隔 / 2f;
 
             unitS1.Initialize(content, ContentPath + @"unitS1_a");
 
@@ -1146,20 +1146,22 @@ namespace ExClientSizeChanged
         /// <param name="gameTime">ゲーム時間情報を提供するスナップショット</param>
         protected override void Update(GameTime gameTime)
         {
-            // This check runs before up++, so the refresh happens when up has reached 8.
-            if (7 < up)
+            // This check runs before タイトル更新カウント++, so the refresh happens when it has
+            // reached 8.
+            if (7 < タイトル更新カウント)
             {
-                // The title bar is rebuilt only once every 8 frames: up starts at 99 so the first
-                // frame refreshes it, then up counts 1..8 and refreshes again when it passes 7.
+                // The title bar is rebuilt only once every 8 frames: タイトル更新カウント starts at 99
+                // so the first frame refreshes it, then it counts 1..8 and refreshes again when it
+                // passes 7.
                 Window.Title = 速度表示[i速度] + unitA.速度.ToString("0.00")
                     + String.Format(" Count:{0,6:d} A:{1,3:d} B:{2,3:d} ゲームレベル{3,4:d}"
                         , GameCount, unitA.HP, unitB.HP, ゲームレベル);
 
                 増分FPSTime = 0f;
-                up = 0;
+                タイトル更新カウント = 0;
             }
 
-            up++;
+            タイトル更新カウント++;
 
             // The gamepad is read before the keyboard, so on the same frame the keyboard's changes
             // to camera and pause state win.
@@ -1175,7 +1177,7 @@ namespace ExClientSizeChanged
             if (bゲーム進行)
             {
                 GameCount++;
-                tmpST = "   ---   ";
+                AI機動表示 = "   ---   ";
 
                 // 基本設定
                 if (ゲームパターン種別.AI == ゲームパターン)
@@ -1277,14 +1279,14 @@ namespace ExClientSizeChanged
             // unitB移動速度：unitA = 4 ： 1
             Vector3 v3T = 敵unit.pos;
 
-            float fAngle自unit = 自unit.AAA方位測定(敵unit.pos);
-            float fAngle敵unit = 敵unit.AAA方位測定(自unit.pos);
+            float fAngle自unit = 自unit.方位測定(敵unit.pos);
+            float fAngle敵unit = 敵unit.方位測定(自unit.pos);
 
             float f自unit位置Len = 自unit.pos.Length();
             Vector3 v3EA = 敵unit.pos - 自unit.pos;
             float f距離EA = v3EA.Length();
 
-            // The angles from AAA方位測定 are compared in degrees. Above 90 the enemy is outside our
+            // The angles from 方位測定 are compared in degrees. Above 90 the enemy is outside our
             // forward half. Going straight is chosen only when near the enemy's range (within
             // 110%), nearly in its forward cone (under 8°), faster than it, and still outside its
             // range, so we run out of reach.
@@ -1300,7 +1302,7 @@ namespace ExClientSizeChanged
                             // flying straight.
                             v3T = 自unit.pos + new Vector3(自unit.単位行列.M31, 自unit.単位行列.M32, 自unit.単位行列.M33);
 
-                            tmpST = "直進";
+                            AI機動表示 = "直進";
 
                             return v3T;
                         }
@@ -1320,7 +1322,7 @@ namespace ExClientSizeChanged
                     v3XF = v3XF * 8f;
                     v3T = 敵unit.pos + v3XF;
 
-                    tmpST = "前方に";
+                    AI機動表示 = "前方に";
 
                     return v3T;
                 }
@@ -1339,13 +1341,13 @@ namespace ExClientSizeChanged
 
             if (v3YF.Length() < v3YF2.Length())
             {
-                tmpST = "     >>>";
+                AI機動表示 = "     >>>";
 
                 v3T = v3Pos;
             }
             else
             {
-                tmpST = "<<<";
+                AI機動表示 = "<<<";
 
                 v3T = v3Pos2;
             }
@@ -1358,8 +1360,8 @@ namespace ExClientSizeChanged
             // unitAの射程 ： unitB弾丸速度
             // unitB移動速度：unitA = 4 ： 1
 
-            float fAngle自unit = 自unit.AAA方位測定(敵unit.pos);
-            float fAngle敵unit = 敵unit.AAA方位測定(自unit.pos);
+            float fAngle自unit = 自unit.方位測定(敵unit.pos);
+            float fAngle敵unit = 敵unit.方位測定(自unit.pos);
 
             float f自unit位置Len = 自unit.pos.Length();
             Vector3 v3EA = 敵unit.pos - 自unit.pos;
@@ -1370,7 +1372,7 @@ namespace ExClientSizeChanged
             if (f自unit位置Len > 250f)
             {
                 // 中心に戻る
-                tmpST = "中心へ";
+                AI機動表示 = "中心へ";
                 return Vector3.Zero;
             }
 
@@ -1384,7 +1386,7 @@ namespace ExClientSizeChanged
                         {
                             v3T = 自unit.pos + new Vector3(自unit.単位行列.M31, 自unit.単位行列.M32, 自unit.単位行列.M33);
 
-                            tmpST = "直進";
+                            AI機動表示 = "直進";
 
                             return v3T;
                         }
@@ -1402,7 +1404,7 @@ namespace ExClientSizeChanged
                     v3XF = v3XF * 4f;
                     v3T = 敵unit.pos + v3XF;
 
-                    tmpST = "前方に";
+                    AI機動表示 = "前方に";
 
                     return v3T;
                 }
@@ -1420,13 +1422,13 @@ namespace ExClientSizeChanged
 
             if (v3YF.Length() < v3YF2.Length())
             {
-                tmpST = "     >>>";
+                AI機動表示 = "     >>>";
 
                 v3T = v3Pos;
             }
             else
             {
-                tmpST = "<<<";
+                AI機動表示 = "<<<";
 
                 v3T = v3Pos2;
             }
@@ -1441,32 +1443,33 @@ namespace ExClientSizeChanged
                 // 現在地算出
                 DrawUnit表示();
 
-                // brj is a point on the 4-unit sphere around unitA, in the direction of unitB. If
-                // the two positions coincide, Normalize gives NaN.
-                Vector3 brj = unitB.pos - unitA.pos;
-                brj.Normalize();
-                brj *= 半径unit球;
-                brj += unitA.pos;
+                // unitB方向点 is a point on the 4-unit sphere around unitA, in the direction of
+                // unitB. If the two positions coincide, Normalize gives NaN.
+                Vector3 unitB方向点 = unitB.pos - unitA.pos;
+                unitB方向点.Normalize();
+                unitB方向点 *= 半径unit球;
+                unitB方向点 += unitA.pos;
 
                 unit球.pos = unitA.pos;
                 unit球.単位行列 = unitA.単位行列;
 
-                Matrix 球試算 = Matrix.CreateTranslation(brj) * view * projection;
-                // M43 of the translation times view times projection is the clip-space w of brj,
-                // which is its view depth. If the depth exceeds Unit視点距離, unitB's marker lies
-                // beyond the chase distance and unitS2 is shown. Otherwise unitS1 is shown.
+                Matrix 球試算 = Matrix.CreateTranslation(unitB方向点) * view * projection;
+                // M43 of the translation times view times projection is the clip-space w of
+                // unitB方向点, which is its view depth. If the depth exceeds Unit視点距離, unitB's
+                // marker lies beyond the chase distance and unitS2 is shown. Otherwise unitS1 is
+                // shown.
                 if (0f > Unit視点距離 - 球試算.M43)
                 {
                     b_unitS表示判定 = true;
 
-                    unitS2.pos = brj;
+                    unitS2.pos = unitB方向点;
                     unitS2.単位行列 = unitB.単位行列;
                 }
                 else
                 {
                     b_unitS表示判定 = false;
 
-                    unitS1.pos = brj;
+                    unitS1.pos = unitB方向点;
                     unitS1.単位行列 = unitB.単位行列;
                 }
 
@@ -1474,19 +1477,19 @@ namespace ExClientSizeChanged
 
                 // The grid origin steps one spacing (100) toward unitA on an axis once unitA is more
                 // than half a spacing away on it, so the grid follows the craft.
-                if (グリッド間隔2 < vA_unitGrid.X)
+                if (グリッド間隔半分 < vA_unitGrid.X)
                 { グリッドpos.X += グリッド間隔; }
-                else if (-グリッド間隔2 > vA_unitGrid.X)
+                else if (-グリッド間隔半分 > vA_unitGrid.X)
                 { グリッドpos.X -= グリッド間隔; }
 
-                if (グリッド間隔2 < vA_unitGrid.Y)
+                if (グリッド間隔半分 < vA_unitGrid.Y)
                 { グリッドpos.Y += グリッド間隔; }
-                else if (-グリッド間隔2 > vA_unitGrid.Y)
+                else if (-グリッド間隔半分 > vA_unitGrid.Y)
                 { グリッドpos.Y -= グリッド間隔; }
 
-                if (グリッド間隔2 < vA_unitGrid.Z)
+                if (グリッド間隔半分 < vA_unitGrid.Z)
                 { グリッドpos.Z += グリッド間隔; }
-                else if (-グリッド間隔2 > vA_unitGrid.Z)
+                else if (-グリッド間隔半分 > vA_unitGrid.Z)
                 { グリッドpos.Z -= グリッド間隔; }
 
                 unitBall.pos = unitA.pos;

@@ -353,7 +353,7 @@ namespace ExClientSizeChanged
         /// <summary>
         /// Same angle as MovePos but returned in degrees, and nothing about the unit is changed.
         /// </summary>
-        public float AAA方位測定(Vector3 目標)
+        public float 方位測定(Vector3 目標)
         {
             Matrix wk = Matrix.Identity;
             wk.M21 = 目標.X - pos.X;
