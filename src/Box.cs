@@ -121,11 +121,11 @@ namespace ExClientSizeChanged
 			// This centres the grid on the origin. For size 3 and spacing 2 the offset is 2, so
 			// cubes sit at -2, 0 and 2 on each axis. With size 1 the offset is 0, and with size 0
 			// or less nothing is drawn.
-			float データ書き込み先オフセット = グリッド間隔 * ((size - 1) * 0.5f);
+			float half = グリッド間隔 * ((size - 1) * 0.5f);
 			for (int x = 0; x < size; x++) {
 				for (int y = 0; y < size; y++) {
 					for (int z = 0; z < size; z++) {
-						pos =  new Vector3(グリッド間隔 * x - データ書き込み先オフセット, グリッド間隔 * y - データ書き込み先オフセット, グリッド間隔 * z - データ書き込み先オフセット);
+						pos =  new Vector3(グリッド間隔 * x - half, グリッド間隔 * y - half, グリッド間隔 * z - half);
 						// This local pos hides the member pos, so the model's own position is not
 						// added to grid cubes.
 						wvp = 単位行列 * Matrix.CreateTranslation(pos) * world;

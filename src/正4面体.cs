@@ -104,7 +104,7 @@ namespace ExClientSizeChanged {
             Matrix world;
             // view*projection is computed once. Only the per-cell translation changes inside the
             // loops.
-            Matrix world2 = view * projection;
+            Matrix viewProjection = view * projection;
             graphics.GraphicsDevice.RenderState.CullMode = CullMode.CullClockwiseFace;
             graphics.GraphicsDevice.VertexDeclaration = decl;
             graphics.GraphicsDevice.Vertices[0].SetSource(vb, 0, VertexPositionColor.SizeInBytes);
@@ -123,7 +123,7 @@ namespace ExClientSizeChanged {
                         v1 = new Vector3(グリッド間隔*x-half, グリッド間隔*y-half, グリッド間隔*z-half);
                         v1 += グリッドpos;
                         world = Matrix.CreateTranslation(v1);
-                        effect.Parameters["WorldViewProj"].SetValue(world * world2);
+                        effect.Parameters["WorldViewProj"].SetValue(world * viewProjection);
                         effect.Begin();
                         foreach (EffectPass pass in effect.CurrentTechnique.Passes)
                         {

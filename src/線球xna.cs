@@ -25,7 +25,7 @@ namespace ExClientSizeChanged {
         VertexBuffer m_SphereBuffer = null;
         VertexBuffer m_EquatorBuffer = null;
         VertexPositionColor[] verts = null;
-        VertexPositionColor[] verts2 = null;
+        VertexPositionColor[] verts赤道 = null;
 
         bool m_b初期回転 = false;
 
@@ -78,7 +78,7 @@ namespace ExClientSizeChanged {
             m_EquatorBuffer = new VertexBuffer(graphics.GraphicsDevice, typeof(VertexPositionColor), 129, BufferUsage.WriteOnly);
 
             verts = new VertexPositionColor[m_SphereSize];
-            verts2 = new VertexPositionColor[129];
+            verts赤道 = new VertexPositionColor[129];
 
             float x, y, z;
             float x2, y2;
@@ -194,7 +194,7 @@ namespace ExClientSizeChanged {
             int index = 0;
             // The middle ring is the equator whenever the ring count is odd, which is true for
             // every accepted division count from 4 up. For example, 7 rings gives m = 3 at angle
-            // π/2. That ring takes the equator colour and is also copied into verts2.
+            // π/2. That ring takes the equator colour and is also copied into verts赤道.
             int m = m_水平数 / 2;
 
             // Buffer layout: all rings first, 129 vertices each, then all meridians, 114 vertices
@@ -204,8 +204,8 @@ namespace ExClientSizeChanged {
                     verts[index].Position = m_水平線[j, i];
                     if (m == j) {
                         verts[index].Color = m_col赤道;
-                        verts2[i].Position = m_水平線[j, i];
-                        verts2[i].Color = m_col赤道;
+                        verts赤道[i].Position = m_水平線[j, i];
+                        verts赤道[i].Color = m_col赤道;
                     } else {
                         verts[index].Color = m_col;
                     }
@@ -222,7 +222,7 @@ namespace ExClientSizeChanged {
             }//for j
 
             m_SphereBuffer.SetData<VertexPositionColor>(verts);
-            m_EquatorBuffer.SetData<VertexPositionColor>(verts2);
+            m_EquatorBuffer.SetData<VertexPositionColor>(verts赤道);
         }
 
         public void Draw(GraphicsDeviceManager graphics,
