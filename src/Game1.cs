@@ -89,7 +89,7 @@ namespace ExClientSizeChanged
         xModel unitBall = new xModel();
 
         // カラー線球の色入れ替え 2017/02/28
-        線球xna ワールド線球 = new 線球xna(280f, 32, false, new Color(new Vector4(1.0f, 1.0f, 1.0f, 1.0f)), Color.Orange);
+        線球xna ワールド線球 = new 線球xna(280f, 32, false, Color.White, Color.Orange);
 
         // カラー線球の色入れ替え 2017/02/28
         線球xna コア線球 = new 線球xna(53.5f, 32, false, Color.Red, Color.Orange);
@@ -200,7 +200,7 @@ namespace ExClientSizeChanged
             // 画面のアスペクト比からProjectionMatrixを再構成する
             projection = Matrix.CreatePerspectiveFieldOfView(
           MathHelper.PiOver4,
-          (float)graphics.GraphicsDevice.Viewport.Width / (float)graphics.GraphicsDevice.Viewport.Height,
+          (float)graphics.GraphicsDevice.Viewport.Width / graphics.GraphicsDevice.Viewport.Height,
           0.1f, 10000000.0f);
 
         }
@@ -217,12 +217,10 @@ namespace ExClientSizeChanged
                 soundBank = new SoundBank(audioEngine, ContentPath + "Audio\\Sound Bank.xsb");
                 waveBank = new WaveBank(audioEngine, ContentPath + "Audio\\Wave Bank.xwb");
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 //  サウンド再生可能なデバイスがないとき is Exception:
                 //  Failed to initialize Vista/XP audio devices (hr=0x8982002).
-                string s = e.Message;
-
                 m_bSoundUse = false;
             }
 
@@ -365,7 +363,7 @@ namespace ExClientSizeChanged
 
             for (int i = 1; i < 7; i++)
             {
-                速度表示レベル[i] = unitA.最低速度 + (ftmps * (float)i);
+                速度表示レベル[i] = unitA.最低速度 + (ftmps * i);
             }
 
             unitB角度 = 0.5f;
@@ -398,7 +396,7 @@ namespace ExClientSizeChanged
 
             for (int i = 1; i < 7; i++)
             {
-                速度表示レベル[i] = unitA.最低速度 + (ftmps * (float)i);
+                速度表示レベル[i] = unitA.最低速度 + (ftmps * i);
             }
 
             unitB角度 = 0.12f;
@@ -432,7 +430,7 @@ namespace ExClientSizeChanged
 
             for (int i = 1; i < 7; i++)
             {
-                速度表示レベル[i] = unitA.最低速度 + (ftmps * (float)i);
+                速度表示レベル[i] = unitA.最低速度 + (ftmps * i);
             }
 
             unitB角度 = 0.4f;
@@ -458,7 +456,7 @@ namespace ExClientSizeChanged
             // 画面のアスペクト比からProjectionMatrixを作る
             projection = Matrix.CreatePerspectiveFieldOfView(
                 MathHelper.PiOver4,
-                (float)graphics.GraphicsDevice.Viewport.Width / (float)graphics.GraphicsDevice.Viewport.Height,
+                (float)graphics.GraphicsDevice.Viewport.Width / graphics.GraphicsDevice.Viewport.Height,
                 0.1f, 10000000.0f);
 
             worldViewProjection = view * projection;
@@ -508,7 +506,7 @@ namespace ExClientSizeChanged
 
             正4面体.Initialize(graphics, 2f);
 
-            unit球.Initialize(graphics, 4f);
+            unit球.Initialize(graphics, 半径unit球);
 
             unitBall.Initialize(content, ContentPath + @"a_ball");
 
@@ -1282,7 +1280,6 @@ namespace ExClientSizeChanged
             float fAngle自unit = 自unit.方位測定(敵unit.pos);
             float fAngle敵unit = 敵unit.方位測定(自unit.pos);
 
-            float f自unit位置Len = 自unit.pos.Length();
             Vector3 v3EA = 敵unit.pos - 自unit.pos;
             float f距離EA = v3EA.Length();
 

@@ -27,8 +27,8 @@ namespace ExClientSizeChanged {
             // Four divisions give one red equator ring and two meridians. The initial rotation
             // puts the pole on +Z.
             unit線球 = new 線球xna(v, 4, true,
-                new Color(new Vector4(1f, 1f, 1f, 1f)),
-                new Color(new Vector4(1f, 0f, 0f, 1f)));
+                Color.White,
+                Color.Red);
             unit線球.Initialize(graphics);
 
             decl = new VertexDeclaration(graphics.GraphicsDevice, VertexPositionColor.VertexElements);

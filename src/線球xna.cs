@@ -81,7 +81,7 @@ namespace ExClientSizeChanged {
             verts赤道 = new VertexPositionColor[129];
 
             float x, y, z;
-            float x2, y2;
+            float x2;
             float sx, sy, cx, cy;
 
             float kx = 0f;
@@ -252,7 +252,7 @@ namespace ExClientSizeChanged {
                 for (int i = 0; i < m_垂直数 * 2; ++i) {
                     // Ring data ends at rings*129, which equals (meridians - 1)*129. Each half arc
                     // is 57 vertices, giving 56 segments, and there are 2 * meridians half arcs.
-                    graphics.GraphicsDevice.DrawPrimitives(PrimitiveType.LineStrip, i * (57) + (m_垂直数 - 1) * 129, 56);
+                    graphics.GraphicsDevice.DrawPrimitives(PrimitiveType.LineStrip, i * 57 + (m_垂直数 - 1) * 129, 56);
                 }
 
                 pass.End();
@@ -277,7 +277,7 @@ namespace ExClientSizeChanged {
                 }
 
                 for (int i = 0; i < m_垂直数 * 2; ++i) {
-                    graphics.GraphicsDevice.DrawPrimitives(PrimitiveType.LineStrip, i * (57) + (m_垂直数 - 1) * 129, 56);
+                    graphics.GraphicsDevice.DrawPrimitives(PrimitiveType.LineStrip, i * 57 + (m_垂直数 - 1) * 129, 56);
                 }
 
                 pass.End();
